@@ -21,6 +21,7 @@ while ((line = Console.ReadLine()) != null)
 {
     var words = line.Trim().Split(' ', 2);
     var rest = words.Length > 1 ? words[1] : "";
+    var popup = Popup();
     try
     {
         switch (words[0])
@@ -34,8 +35,8 @@ while ((line = Console.ReadLine()) != null)
                 var key = new Key { State = Key.StateType.Down, KeyPressedName = rest };
                 Console.WriteLine("key " + rest + (parentView.SendKey(key) ? ": consumed" : ": not consumed"));
                 break;
-            case "focus" when Popup() != null: Popup().FocusedButtonIndex = int.Parse(rest); break;
-            case "click" when Popup() != null: Popup().PressFocusedButton(); break;
+            case "focus" when popup != null: popup.FocusedButtonIndex = int.Parse(rest); break;
+            case "click" when popup != null: popup.PressFocusedButton(); break;
             case "focus" or "click": Console.WriteLine("no popup is shown to " + words[0]); break;
             case "wait": Thread.Sleep(int.Parse(rest)); break;
             default: Console.WriteLine("unknown command: " + line); break;
@@ -45,7 +46,7 @@ while ((line = Console.ReadLine()) != null)
     {
         Console.WriteLine(words[0] + " failed: " + error.Message);
     }
-    var popup = Popup();
+    popup = Popup();
     Console.WriteLine(popup == null ? "[no popup]" : "[popup] title: " + popup.TitleText + " | message: " + popup.MessageText
         + " | buttons: " + string.Join(", ", popup.ButtonTexts) + " | focused: " + popup.FocusedButtonIndex);
 }
