@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Tizen.NUI.BaseComponents;
 using Tizen.TV.Service.SAFCommonPluginLog;
 using Tizen.NUI;
@@ -63,8 +64,9 @@ namespace Tizen.TV.Service.MessageBox
                 msgBoxshow["popupType"] = popupType;
                 msgBoxshow["title"] = title;
                 msgBoxshow["message"] = message;
-                // The shown event carries the text of the button that starts with focus.
-                msgBoxshow["buttonText"] = buttonList[defaultFocus];
+                // The shown event carries the text of the button that starts with focus, or ""
+                // when no text was read for it.
+                msgBoxshow["buttonText"] = buttonList.ElementAtOrDefault(defaultFocus) ?? "";
                 msgBoxshow["eventType"] = CommonDefines.EVENT_MSGBOX_SHOWN;
                 MsgBoxCallBack?.Invoke(null, msgBoxshow) ;
                 
@@ -148,8 +150,10 @@ namespace Tizen.TV.Service.MessageBox
 
             if (bgView != null)
             {
-                // Back-key handling is attached here and removed in Hide.
+                // Back-key handling is attached here, once even when Show runs again, and removed
+                // in Hide.
                 bgView.Add(popup);
+                bgView.KeyEvent -= BgViewKeyEventHandler;
                 bgView.KeyEvent += BgViewKeyEventHandler;
                 bgView.UpdateLayout();
             }
@@ -204,7 +208,7 @@ namespace Tizen.TV.Service.MessageBox
                     JObject msgBoxshow = new JObject();
                     msgBoxshow["popupType"] = popupType;
                     msgBoxshow["eventType"] = CommonDefines.EVENT_MSGBOX_BUTTON_FOCUS_CHANGED;
-                    msgBoxshow["buttonText"] = buttonList[e.ButtonIndex];
+                    msgBoxshow["buttonText"] = buttonList.ElementAtOrDefault(e.ButtonIndex) ?? "";
                     msgBoxshow["FocusButtonIndex"] = e.ButtonIndex;
                     MsgBoxCallBack?.Invoke(null, msgBoxshow);
                 }

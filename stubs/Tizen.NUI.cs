@@ -73,7 +73,7 @@ namespace Tizen.NUI.BaseComponents
         public string Name { get; set; }
         public event Func<object, KeyEventArgs, bool> KeyEvent;
 
-        public void Add(View child) { lock (children) children.Add(child); }
+        public void Add(View child) { lock (children) if (!children.Contains(child)) children.Add(child); }
         public void Remove(View child) { lock (children) children.Remove(child); }
         public View FindChildByName(string name)
         {

@@ -60,6 +60,11 @@ public class MessageBoxTests : IDisposable
         Assert.Equal("", Popup.TitleText);
         Assert.Equal("", (string)Last["popupType"]);
         Assert.Equal("A", (string)Last["buttonText"]);
+
+        // No text for the focused button: shown still goes out, with an empty text.
+        plugin.Show("{'title':'Note','defaultFocus':1}");
+        Assert.Equal(CommonDefines.EVENT_MSGBOX_SHOWN, (string)Last["eventType"]);
+        Assert.Equal("", (string)Last["buttonText"]);
     }
 
     [Fact]
@@ -72,6 +77,11 @@ public class MessageBoxTests : IDisposable
         Assert.Equal("Yes", (string)Last["buttonText"]);
         Assert.Equal(0, (int)Last["FocusButtonIndex"]);
         Assert.Equal(2, events.Count);
+
+        plugin.Show("{'buttonNum':2,'button0Text':'A'}");
+        Popup.FocusedButtonIndex = 1;
+        Assert.Equal("", (string)Last["buttonText"]);
+        Assert.Equal(1, (int)Last["FocusButtonIndex"]);
     }
 
     [Fact]
