@@ -107,10 +107,10 @@ namespace Tizen.TV.Service.MessageBox
                 // two entries.
                 for (int i = 0; i < buttonNum; i++)
                 {
-                    string buttonTextItme = "button" + i.ToString() + "Text";
-                    if (buttonList != null && jsonRequest[buttonTextItme] != null)
+                    string buttonTextKey = "button" + i.ToString() + "Text";
+                    if (buttonList != null && jsonRequest[buttonTextKey] != null)
                     {
-                        buttonList.Add(jsonRequest[buttonTextItme].ToString());
+                        buttonList.Add(jsonRequest[buttonTextKey].ToString());
                     }
                 }
                 PluginLogger.I("popupType = " + popupType + " ,title = " + title
