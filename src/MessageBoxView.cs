@@ -60,15 +60,15 @@ namespace Tizen.TV.Service.MessageBox
                 // them.
                 SetParams(viewinfo);
                 CreateMsgBox();
-                JObject msgBoxshow = new JObject();
-                msgBoxshow["popupType"] = popupType;
-                msgBoxshow["title"] = title;
-                msgBoxshow["message"] = message;
+                JObject msgBoxEvent = new JObject();
+                msgBoxEvent["popupType"] = popupType;
+                msgBoxEvent["title"] = title;
+                msgBoxEvent["message"] = message;
                 // The shown event carries the text of the button that starts with focus, or ""
                 // when no text was read for it.
-                msgBoxshow["buttonText"] = buttonList.ElementAtOrDefault(defaultFocus) ?? "";
-                msgBoxshow["eventType"] = CommonDefines.EVENT_MSGBOX_SHOWN;
-                MsgBoxCallBack?.Invoke(null, msgBoxshow) ;
+                msgBoxEvent["buttonText"] = buttonList.ElementAtOrDefault(defaultFocus) ?? "";
+                msgBoxEvent["eventType"] = CommonDefines.EVENT_MSGBOX_SHOWN;
+                MsgBoxCallBack?.Invoke(null, msgBoxEvent) ;
                 
                 // The countdown starts only after the shown event is sent.
                 StartTimer(mSeconds);
@@ -186,11 +186,11 @@ namespace Tizen.TV.Service.MessageBox
             {
                 PluginLogger.I("popupType = " + popupType + ", source.Name = " + popupBase.Name + ", FocusButtonIndex = " + e.ButtonIndex.ToString());
 
-                JObject msgBoxshow = new JObject();
-                msgBoxshow["popupType"] = popupType;
-                msgBoxshow["eventType"] = CommonDefines.EVENT_MSGBOX_BUTTON_CLICKED;
-                msgBoxshow["FocusButtonIndex"] = e.ButtonIndex;
-                MsgBoxCallBack?.Invoke(null, msgBoxshow);
+                JObject msgBoxEvent = new JObject();
+                msgBoxEvent["popupType"] = popupType;
+                msgBoxEvent["eventType"] = CommonDefines.EVENT_MSGBOX_BUTTON_CLICKED;
+                msgBoxEvent["FocusButtonIndex"] = e.ButtonIndex;
+                MsgBoxCallBack?.Invoke(null, msgBoxEvent);
             }
             else if (e.EventType == PopupBase.EventTypes.FocusButtonChanged)
             {
@@ -205,12 +205,12 @@ namespace Tizen.TV.Service.MessageBox
 
                 if (focusTimes > 0)
                 {
-                    JObject msgBoxshow = new JObject();
-                    msgBoxshow["popupType"] = popupType;
-                    msgBoxshow["eventType"] = CommonDefines.EVENT_MSGBOX_BUTTON_FOCUS_CHANGED;
-                    msgBoxshow["buttonText"] = buttonList.ElementAtOrDefault(e.ButtonIndex) ?? "";
-                    msgBoxshow["FocusButtonIndex"] = e.ButtonIndex;
-                    MsgBoxCallBack?.Invoke(null, msgBoxshow);
+                    JObject msgBoxEvent = new JObject();
+                    msgBoxEvent["popupType"] = popupType;
+                    msgBoxEvent["eventType"] = CommonDefines.EVENT_MSGBOX_BUTTON_FOCUS_CHANGED;
+                    msgBoxEvent["buttonText"] = buttonList.ElementAtOrDefault(e.ButtonIndex) ?? "";
+                    msgBoxEvent["FocusButtonIndex"] = e.ButtonIndex;
+                    MsgBoxCallBack?.Invoke(null, msgBoxEvent);
                 }
             }
         }
@@ -243,10 +243,10 @@ namespace Tizen.TV.Service.MessageBox
                 popup.Dispose();
                 popup = null;
 
-                JObject msgBoxshow = new JObject();
-                msgBoxshow["popupType"] = popupType;
-                msgBoxshow["eventType"] = CommonDefines.EVENT_MSGBOX_HIDDEN;
-                MsgBoxCallBack?.Invoke(null, msgBoxshow);
+                JObject msgBoxEvent = new JObject();
+                msgBoxEvent["popupType"] = popupType;
+                msgBoxEvent["eventType"] = CommonDefines.EVENT_MSGBOX_HIDDEN;
+                MsgBoxCallBack?.Invoke(null, msgBoxEvent);
             }
             if (bgView != null)
             {
